@@ -22,6 +22,8 @@ namespace MainProject
     using iTextSharp.text.pdf;
     using iTextSharp.text.pdf.parser;
     using MainProject.Libs;
+    using UglyToad.PdfPig;
+    using UglyToad.PdfPig.Content;
 
     public partial class frmPrincipale
     {
@@ -551,6 +553,22 @@ namespace MainProject
             {
                 // An unreadable PDF counts as one page so processing can go on.
                 return 1;
+            }
+        }
+
+        /// <summary>
+        /// The largest image drawn on the page, e.g. a scanned page, or null when it has none.
+        /// </summary>
+        public Bitmap ExtractImagesFromPDF(string sourcePdf, int pageNumber)
+        {
+            using (PdfDocument document = PdfDocument.Open(sourcePdf))
+            {
+                IPdfImage largest = document.GetPage(pageNumber).GetImages().OrderByDescending(i => i.WidthInSamples * i.HeightInSamples).FirstOrDefault();
+                if (largest == null) return null;
+                byte[] png;
+                // Images that PdfPig cannot turn into PNG, such as JPEG ones, are kept in their
+                // own format.
+                return new Bitmap(new MemoryStream(largest.TryGetPng(out png) ? png : largest.RawMemory.ToArray()));
             }
         }
 
