@@ -1,5 +1,6 @@
 namespace MainProject.Libs
 {
+    using System;
     using System.Drawing;
     using System.Drawing.Imaging;
     using System.Runtime.InteropServices;
@@ -52,14 +53,7 @@ namespace MainProject.Libs
         /// </summary>
         public void Gray()
         {
-            for (int y = 0; y < data.Height; y++)
-            {
-                for (int i = y * data.Stride; i < y * data.Stride + data.Width * bytesPerPixel; i += bytesPerPixel)
-                {
-                    byte luminance = (byte)(0.114 * pixels[i] + 0.587 * pixels[i + 1] + 0.299 * pixels[i + 2]);
-                    pixels[i] = pixels[i + 1] = pixels[i + 2] = luminance;
-                }
-            }
+            ForEachPixel(i => pixels[i] = pixels[i + 1] = pixels[i + 2] = (byte)(0.114 * pixels[i] + 0.587 * pixels[i + 1] + 0.299 * pixels[i + 2]));
         }
 
         /// <summary>
@@ -67,11 +61,22 @@ namespace MainProject.Libs
         /// </summary>
         public void RemoveGrayArtefacts()
         {
+            ForEachPixel(i =>
+            {
+                if ((pixels[i] + pixels[i + 1] + pixels[i + 2]) / 3 > GrayThreshold) pixels[i] = pixels[i + 1] = pixels[i + 2] = 255;
+            });
+        }
+
+        /// <summary>
+        /// Calls filter with the index of each pixel's blue byte; green and red follow it.
+        /// </summary>
+        private void ForEachPixel(Action<int> filter)
+        {
             for (int y = 0; y < data.Height; y++)
             {
                 for (int i = y * data.Stride; i < y * data.Stride + data.Width * bytesPerPixel; i += bytesPerPixel)
                 {
-                    if ((pixels[i] + pixels[i + 1] + pixels[i + 2]) / 3 > GrayThreshold) pixels[i] = pixels[i + 1] = pixels[i + 2] = 255;
+                    filter(i);
                 }
             }
         }
