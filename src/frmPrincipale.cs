@@ -107,9 +107,21 @@ namespace MainProject
         /// </summary>
         private void BgWorkerFunction()
         {
-            // The query is lazy, so each Count() below walks the folder again, and with subfolders
-            // that can be slow on large trees.
-            IEnumerable<string> files = Directory.GetFiles(txtFolder.Text, "*.*", chkSubFolders.Checked ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly)
+            // An unreadable folder in the tree, e.g. access denied, ends the run with its message
+            // and no file.
+            string[] found = new string[0];
+            try
+            {
+                found = Directory.GetFiles(txtFolder.Text, "*.*", chkSubFolders.Checked ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
+            }
+            catch (Exception ex)
+            {
+                Logger.Append("GetFiles() exception on '" + txtFolder.Text + "'\n" + ex.Message + "\n\n");
+                this.Invoke(new MethodInvoker(() => MessageBox.Show(ex.Message)));
+            }
+
+            // The query is lazy, so each Count() below filters the list again.
+            IEnumerable<string> files = found
                 .Where(s => s.EndsWith(".pdf", StringComparison.InvariantCultureIgnoreCase)
                     || s.EndsWith(".odt", StringComparison.InvariantCultureIgnoreCase)
                     || s.EndsWith(".ods", StringComparison.InvariantCultureIgnoreCase)
@@ -126,9 +138,6 @@ namespace MainProject
                 lblFile.Visible = true;
             }));
 
-            // Set here, after the listing, so Process clicked during the listing starts a second
-            // worker rather than stopping this one.
-            processing = true;
             processati = 0;
 
             foreach (string srcFile in files)
@@ -291,6 +300,10 @@ namespace MainProject
                         // either.
                         return;
                     }
+                    // A changed file loses its older rows before its pages are added again.
+                    SQLiteParameter[] name = new SQLiteParameter[] { new SQLiteParameter("nome", srcFile.ToLower()) };
+                    outSQL.Execute("DELETE FROM Exif WHERE idFile IN (SELECT idFile FROM FILES WHERE LOWER(nome)=@nome)", name);
+                    outSQL.Execute("DELETE FROM FILES WHERE LOWER(nome)=@nome", name);
                 }
 
                 try
@@ -391,13 +404,12 @@ namespace MainProject
                             Logger.Append("ZXing() exception on '" + srcFile + "'\n" + ex.Message + "\n\n");
                         }
                     }
-
-                    image.Dispose();
                 }
 
+                if (image != null) image.Dispose();
+
                 FileInfo info = new FileInfo(srcFile);
-                // The INSERT returns the new row id. Each run inserts new rows, so a file whose
-                // hash changed keeps its older rows as well.
+                // The INSERT returns the new row id.
                 long fileId = outSQL.GetScalarLong("INSERT INTO FILES (nome,testo,datac,datam, md5, pagina) VALUES (" + CustomExtension.ToSql(srcFile) + "," + CustomExtension.ToSql(text.ToString()) + ", @datac,@datam, @hash, @pagina)",
                     new SQLiteParameter[]
                     {
@@ -414,10 +426,10 @@ namespace MainProject
                     try
                     {
                         using (FileStream stream = new FileStream(srcFile, FileMode.Open, FileAccess.Read))
+                        // Opened without validation so only the header and metadata are
+                        // needed.
+                        using (System.Drawing.Image exifImage = System.Drawing.Image.FromStream(stream, false, false))
                         {
-                            // Opened without validation so only the header and metadata are
-                            // needed.
-                            System.Drawing.Image exifImage = System.Drawing.Image.FromStream(stream, false, false);
                             // Property id 0 holds the pixel size, e.g. "1920x1080".
                             long sizeProp = 0;
                             outSQL.Execute("INSERT INTO Exif (idfile, idprop, valore) VALUES (@id, @prop, @val)",
@@ -480,7 +492,6 @@ namespace MainProject
                             }
 
                             stream.Close();
-                            exifImage.Dispose();
                         }
                     }
                     catch (Exception ex)
@@ -519,6 +530,8 @@ namespace MainProject
                     outSQL.Execute("VACUUM", new SQLiteParameter[0]);
                 }
                 cboOutputDatabase.Enabled = false;
+                // Set before the worker starts, so Process clicked while it lists the folder stops it.
+                processing = true;
                 BgWorker = new Thread(new ThreadStart(BgWorkerFunction));
                 BgWorker.Start();
             }
@@ -703,7 +716,7 @@ namespace MainProject
                     }
                 }
 
-                if (CustomExtension.In(extension, new string[] { ".odt", ".ods", ".docx", ".xlsx" }))
+                if (CustomExtension.In(extension, new string[] { ".odt", ".ods", ".docx", ".xlsx", ".xlsm" }))
                 {
                     if (!cProcess.AsyncRun("cmd", " /c start /unix /usr/bin/soffice \"" + CustomExtension.ToUnixPath(item.filename) + "\"", false))
                     {

@@ -67,11 +67,27 @@ namespace MainProject.Tests
                 session.Process(folder);
                 Assert.Equal(8, session.Count());
 
+                File.Delete(docx);
+                TestFiles.Docx(docx, "third");
+                session.Process(folder);
+                Assert.Equal(8, session.Count());
+                Assert.Equal("third ", session.Text(docx, 1));
+
                 string firstPageFolder = TestFiles.NewFolder();
                 File.Copy(pdf, Path.Combine(firstPageFolder, "copy.pdf"));
                 session.Get<CheckBox>("chkOnlyFirstPage").Checked = true;
                 session.Process(firstPageFolder);
                 Assert.Equal(1, session.Count("nome=@file", Path.Combine(firstPageFolder, "copy.pdf")));
+
+                // Process clicked again before the worker has listed the folder stops the run.
+                string stopFolder = TestFiles.NewFolder();
+                TestFiles.Docx(Path.Combine(stopFolder, "stop.docx"), "stop");
+                session.Messages.Clear();
+                session.Get<TextBox>("txtFolder").Text = stopFolder;
+                session.Get<Button>("btnProcess").PerformClick();
+                session.Process(stopFolder);
+                Assert.Equal(new[] { "Processing finished" }, session.Messages);
+                Assert.Equal(0, session.Count("nome LIKE @file || '%'", stopFolder));
             }
         }
 
