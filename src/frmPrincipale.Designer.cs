@@ -64,10 +64,10 @@ namespace MainProject
 
         private ComboBox cboInputDatabase;
 
-        private Label lblDatabase;
+        private Label lblInputDatabase;
 
         private ComboBox cboOutputDatabase;
-        private Label lblDatabase2;
+        private Label lblOutputDatabase;
 
         public cSQLite inSQL = new cSQLite();
 
@@ -96,7 +96,7 @@ namespace MainProject
             this.Tabs = new System.Windows.Forms.TabControl();
             this.tabSearch = new System.Windows.Forms.TabPage();
             this.cboInputDatabase = new System.Windows.Forms.ComboBox();
-            this.lblDatabase = new System.Windows.Forms.Label();
+            this.lblInputDatabase = new System.Windows.Forms.Label();
             this.chkRegexp = new System.Windows.Forms.CheckBox();
             this.chkFirstMatchPerFile = new System.Windows.Forms.CheckBox();
             this.dtChangedTo = new System.Windows.Forms.DateTimePicker();
@@ -113,7 +113,7 @@ namespace MainProject
             this.chkSkipBarcode = new System.Windows.Forms.CheckBox();
             this.chkSkipOcr = new System.Windows.Forms.CheckBox();
             this.cboOutputDatabase = new System.Windows.Forms.ComboBox();
-            this.lblDatabase2 = new System.Windows.Forms.Label();
+            this.lblOutputDatabase = new System.Windows.Forms.Label();
             this.lblCoresNumber = new System.Windows.Forms.Label();
             this.tbCpuCore = new System.Windows.Forms.TrackBar();
             this.chkDeleteData = new System.Windows.Forms.CheckBox();
@@ -143,7 +143,7 @@ namespace MainProject
             // 
             this.tabSearch.BackColor = System.Drawing.SystemColors.Control;
             this.tabSearch.Controls.Add(this.cboInputDatabase);
-            this.tabSearch.Controls.Add(this.lblDatabase);
+            this.tabSearch.Controls.Add(this.lblInputDatabase);
             this.tabSearch.Controls.Add(this.chkRegexp);
             this.tabSearch.Controls.Add(this.chkFirstMatchPerFile);
             this.tabSearch.Controls.Add(this.dtChangedTo);
@@ -174,13 +174,13 @@ namespace MainProject
             this.cboInputDatabase.TabIndex = 31;
             this.cboInputDatabase.SelectedIndexChanged += new System.EventHandler(this.CboInputDatabaseSelectedIndexChanged);
             // 
-            // lblDatabase
+            // lblInputDatabase
             // 
-            this.lblDatabase.Location = new System.Drawing.Point(17, 13);
-            this.lblDatabase.Name = "lblDatabase";
-            this.lblDatabase.Size = new System.Drawing.Size(103, 16);
-            this.lblDatabase.TabIndex = 30;
-            this.lblDatabase.Text = "Database:";
+            this.lblInputDatabase.Location = new System.Drawing.Point(17, 13);
+            this.lblInputDatabase.Name = "lblInputDatabase";
+            this.lblInputDatabase.Size = new System.Drawing.Size(103, 16);
+            this.lblInputDatabase.TabIndex = 30;
+            this.lblInputDatabase.Text = "Database:";
             // 
             // chkRegexp
             // 
@@ -296,7 +296,7 @@ namespace MainProject
             this.tabAnalyze.Controls.Add(this.chkSkipBarcode);
             this.tabAnalyze.Controls.Add(this.chkSkipOcr);
             this.tabAnalyze.Controls.Add(this.cboOutputDatabase);
-            this.tabAnalyze.Controls.Add(this.lblDatabase2);
+            this.tabAnalyze.Controls.Add(this.lblOutputDatabase);
             this.tabAnalyze.Controls.Add(this.lblCoresNumber);
             this.tabAnalyze.Controls.Add(this.tbCpuCore);
             this.tabAnalyze.Controls.Add(this.chkDeleteData);
@@ -341,13 +341,13 @@ namespace MainProject
             this.cboOutputDatabase.TabIndex = 33;
             this.cboOutputDatabase.SelectedIndexChanged += new System.EventHandler(this.CboOutputDatabaseSelectedIndexChanged);
             // 
-            // lblDatabase2
+            // lblOutputDatabase
             // 
-            this.lblDatabase2.Location = new System.Drawing.Point(16, 16);
-            this.lblDatabase2.Name = "lblDatabase2";
-            this.lblDatabase2.Size = new System.Drawing.Size(103, 16);
-            this.lblDatabase2.TabIndex = 32;
-            this.lblDatabase2.Text = "Database:";
+            this.lblOutputDatabase.Location = new System.Drawing.Point(16, 16);
+            this.lblOutputDatabase.Name = "lblOutputDatabase";
+            this.lblOutputDatabase.Size = new System.Drawing.Size(103, 16);
+            this.lblOutputDatabase.TabIndex = 32;
+            this.lblOutputDatabase.Text = "Database:";
             // 
             // lblCoresNumber
             // 
