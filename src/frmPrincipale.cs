@@ -674,7 +674,7 @@ namespace MainProject
                 }
                 else
                 {
-                    if (executable.ToLower().EndsWith(".exe"))
+                    if (executable.EndsWith(".exe"))
                     {
                         cProcess.Run(executable, " \"" + item.filename + "\"", -2, false, false);
                     }
